@@ -7,7 +7,7 @@ public class DragHandler : MonoBehaviour
 	public Slider sl;
 	public BBHelicopterScript heliScript;
 	public GameObject missile;
-	public OrbitCam cam1;
+	public SmoothFollowOld cam1;
 	private Camera aimcam;
 	public ParticleSystem MuzzleFlash;
     public AudioClip missileSound;

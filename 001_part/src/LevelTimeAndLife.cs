@@ -12,6 +12,7 @@ public class LevelTimeAndLife : MonoBehaviour {
     private float seconds;
     private float milliseconds;
     public GameObject timebar;
+    public GameObject lifebar;
 
     private Text textTime;
     static private Text textLife;
@@ -26,6 +27,7 @@ public class LevelTimeAndLife : MonoBehaviour {
 
     void Start() {
         textTime = timebar.GetComponentInChildren<Text>();
+        textLife = lifebar.GetComponentInChildren<Text>();
         setLevelValues();
     }
 
