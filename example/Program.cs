@@ -159,7 +159,7 @@ public static class Program
 					break;
 				case "send":
 					object value = words.Length > i + 2 ? Value(words[i + 2]) : null;
-					foreach (var go in Engine.scene.Where(g => g.activeInHierarchy).ToArray()) go.SendMessage(words[i + 1], value);
+					foreach (var go in Engine.Active().ToArray()) go.SendMessage(words[i + 1], value);
 					i = words.Length;
 					break;
 				case "set":
@@ -200,7 +200,7 @@ public static class Program
 
 	static void Show()
 	{
-		foreach (var go in Engine.scene.Where(g => g.activeInHierarchy))
+		foreach (var go in Engine.Active())
 			Console.WriteLine($"{go.name} [{go.tag}] {go.transform.position} " + string.Join(" ", go.components.SelectMany(c => c.GetType()
 				.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Select(f => f.Name + "=" + Describe(f.GetValue(c))))));
 	}

@@ -191,7 +191,9 @@ namespace UnityEngine
 		Vector3 angles;
 
 		public static Quaternion Euler(float x, float y, float z) => new Quaternion { angles = new Vector3(x, y, z) };
-		public Vector3 eulerAngles => new Vector3((angles.x % 360 + 360) % 360, (angles.y % 360 + 360) % 360, (angles.z % 360 + 360) % 360);
+		public Vector3 eulerAngles => new Vector3(Wrap(angles.x), Wrap(angles.y), Wrap(angles.z));
+
+		static float Wrap(float degrees) => (degrees % 360 + 360) % 360;
 
 		// Turns about z, then x, then y, as Unity does.
 		public static Vector3 operator *(Quaternion q, Vector3 v)
@@ -462,7 +464,7 @@ namespace UnityEngine
 			if (routine.MoveNext()) routines.Add((script, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
 		}
 
-		internal static IEnumerable<GameObject> Active() => scene.Where(g => g.activeInHierarchy);
+		public static IEnumerable<GameObject> Active() => scene.Where(g => g.activeInHierarchy);
 		internal static IEnumerable<T> Active<T>() => Active().SelectMany(g => g.components).OfType<T>().ToArray();
 		static IEnumerable<MonoBehaviour> Scripts() => Active<MonoBehaviour>();
 
