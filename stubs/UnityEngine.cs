@@ -127,6 +127,7 @@ namespace UnityEngine
 		Vector3 origin => parent == null ? new Vector3() : parent.position;
 		public Vector3 position { get => origin + localPosition; set => localPosition = value - origin; }
 		public Vector3 eulerAngles => rotation.eulerAngles;
+		public Vector3 forward => rotation * Vector3.forward;
 		public Transform root => parent == null ? this : parent.root;
 
 		public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
@@ -157,6 +158,7 @@ namespace UnityEngine
 
 		public static void print(object message) => Debug.Log(message);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.script == this && i.method == methodName);
 		public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
 
 		internal void Wake()
@@ -177,9 +179,9 @@ namespace UnityEngine
 	public record struct Vector3(float x, float y, float z)
 	{
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
+		public static Vector3 operator -(Vector3 a) => a * -1;
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public override string ToString() => FormattableString.Invariant($"({x:0.##}, {y:0.##}, {z:0.##})");
@@ -260,7 +262,7 @@ namespace UnityEngine
 		public static int width = 800, height = 480;
 	}
 
-	public enum RuntimePlatform { OSXEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, IPhonePlayer, Android, WindowsEditor }
 
 	public static class Application
 	{
@@ -308,6 +310,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 		public static float LerpAngle(float a, float b, float t) => a + (((b - a) % 360 + 540) % 360 - 180) * Clamp(t, 0, 1);

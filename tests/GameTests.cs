@@ -65,7 +65,7 @@ public class GameTests
 		Program.BuildLevel(1);
 		var heli = Get<BBHelicopterScript>("Helicopter");
 		var printed = Play("", "set Slider value -0.5", "send copteraccelrator", "send SetHeliRotation 0.3", "send SetMovement 0.7");
-		Assert.Equal((-0.5f, true, 0, 0.3f, 0.3f, 0.7f), (heli.v_2, heli.isLoosingVelocity, heli.rotation_limit, heli.h, heli.h_2, heli.v));
+		Assert.Equal((-0.5f, true, -250, 0.3f, 0.3f, 0.7f), (heli.v_2, heli.isLoosingVelocity, heli.rotation_limit, heli.h, heli.h_2, heli.v));
 		printed += Play("send endSliderButton", "send mosilepointerdown");
 		Assert.Equal((0f, 0f), (Get<Slider>("Controls").value, heli.v_2));
 		Assert.Contains("Controls plays its particles", printed);
@@ -219,6 +219,7 @@ public class GameTests
 	public void FollowCameraStaysBehindTheTargetAndTurnsOnADrag()
 	{
 		Program.BuildLevel(1);
+		Application.platform = RuntimePlatform.WindowsEditor;
 		var camera = GameObject.Find("Main Camera").transform;
 		Play("wait 3");
 		Assert.Equal(new Vector3(20, 0, -70), new Vector3(camera.position.x, 0, camera.position.z));
@@ -230,6 +231,10 @@ public class GameTests
 		GameObject.Find("Main Camera").GetComponent<SmoothFollowOld>().SetTarget(GameObject.Find("ClimbHurdle2").transform);
 		Play("wait 5");
 		Assert.Equal((0, -66), (Math.Round(camera.position.x, 1), Math.Round(camera.position.z, 1)));
+		Play("wait 260");
+		GameObject.Find("Main Camera").GetComponent<SmoothFollowOld>().SetTarget(GameObject.Find("ClimbHurdle2").transform);
+		Play("wait 10");
+		Assert.Equal(45, camera.position.y, 1);
 	}
 
 	[Fact]

@@ -16,7 +16,7 @@ public class DragHandler : MonoBehaviour
 	private float rotation_limit;
 	void Start()
 	{
-		
+		rotation_limit = 500f;
 	}
 
 	void Update()
@@ -37,7 +37,7 @@ public class DragHandler : MonoBehaviour
 			heliScript.v_2 = sl.value;
 			heliScript.isLoosingVelocity = true;
 		}
-		// The cast truncates toward zero, so a limit of 30 at slider 0.5 gives 15, and a backward
+		// The cast truncates toward zero, so a limit of 500 at slider 0.5 gives 250, and a backward
 		// slider gives a negative limit.
 		heliScript.rotation_limit = (int)(rotation_limit * sl.value);
 	}

@@ -48,7 +48,7 @@ public class LevelTimeAndLife : MonoBehaviour {
         if (lifes <= 0 || levelTime <= 0) {
             PlayerPrefs.SetString("GameOver", "GameOver");
             timebar.transform.gameObject.SetActive(false);
-            Invoke("callGameOver", 1f);
+            if (!IsInvoking("callGameOver")) Invoke("callGameOver", 1f);
         }
 
     }

@@ -31,7 +31,7 @@ public class WheelBrake : MonoBehaviour {
 			if(isBrakeApplied){
 				// While braked, a backward force of 4 is also added to the root rigidbody every
 				// frame, so the vehicle is pushed back as well as held.
-				transform.root.GetComponent<Rigidbody>().AddForce(Vector3.back * 4, ForceMode.Force);
+				transform.root.GetComponent<Rigidbody>().AddForce(-transform.root.forward * 4, ForceMode.Force);
 				Wheel.brakeTorque = BrakeTorque;	
 			} else {
 				// Torque returns to zero each frame the brake is off, so the wheel rolls freely

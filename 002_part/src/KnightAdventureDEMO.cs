@@ -103,17 +103,17 @@ public class SmoothFollowOld : MonoBehaviour
 	//camera control
 	void Update()
 	{	
-		// The height field grows by 0.01 per frame, so a later SetTarget starts from a raised
-		// offset.
-		height += .01f;
+		// The height field grows by 0.01 per frame up to 45, the drag's top, so a later SetTarget
+		// starts from a raised offset.
+		height = Mathf.Min(height + .01f, 45f);
 
 		int distance_touch_x;
 		int distance_touch_x2;
 		int distance_touch_y;
 		int distance_touch_y2;
 
-		// Only platform value 0 takes the mouse path. Every other platform reads touches.
-		if (platform == 0){
+		// Desktop players and editors take the mouse path. iPhone and Android read touches.
+		if (platform != (int)RuntimePlatform.IPhonePlayer && platform != (int)RuntimePlatform.Android){
 			// Rects use a top-left origin, so the y value is flipped before testing. A drag only
 			// counts when the pointer is outside all three button areas.
 			if(!rect1.Contains (new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
