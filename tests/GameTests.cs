@@ -220,7 +220,9 @@ public class GameTests
 	{
 		Program.BuildLevel(1);
 		Application.platform = RuntimePlatform.WindowsEditor;
-		var camera = GameObject.Find("Main Camera").transform;
+		var follow = Get<SmoothFollowOld>("Main Camera");
+		var camera = follow.transform;
+		var hurdle = GameObject.Find("ClimbHurdle2").transform;
 		Play("wait 3");
 		Assert.Equal(new Vector3(20, 0, -70), new Vector3(camera.position.x, 0, camera.position.z));
 		Assert.InRange(camera.position.y, 40, 45);
@@ -228,11 +230,11 @@ public class GameTests
 		Play("mouse 400 240 down", "mouse 460 240", "up", "wait 5");
 		Assert.Equal(30, camera.eulerAngles.y, 1);
 		Assert.Equal(-Math.Sin(Math.PI / 6) * 70 + 20, camera.position.x, 1);
-		GameObject.Find("Main Camera").GetComponent<SmoothFollowOld>().SetTarget(GameObject.Find("ClimbHurdle2").transform);
+		follow.SetTarget(hurdle);
 		Play("wait 5");
 		Assert.Equal((0, -66), (Math.Round(camera.position.x, 1), Math.Round(camera.position.z, 1)));
 		Play("wait 260");
-		GameObject.Find("Main Camera").GetComponent<SmoothFollowOld>().SetTarget(GameObject.Find("ClimbHurdle2").transform);
+		follow.SetTarget(hurdle);
 		Play("wait 10");
 		Assert.Equal(45, camera.position.y, 1);
 	}
