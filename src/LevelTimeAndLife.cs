@@ -34,7 +34,7 @@ public class LevelTimeAndLife : MonoBehaviour {
     void Update() {
         milliseconds = Time.time;
         levelTime -= Time.deltaTime;
-        calculateTimeValeus();
+        calculateTimeValues();
         string displayText = string.Empty;
         // The values are fractional. For levelTime 150, minutes is 2.5 and hours about 0.04, so
         // only "2:30" is shown.
@@ -65,7 +65,7 @@ public class LevelTimeAndLife : MonoBehaviour {
         textLife.text = lifes.ToString();
     }
 
-    private void calculateTimeValeus() {
+    private void calculateTimeValues() {
         minutes = (levelTime / 60);
         hours = (minutes / 60);
         seconds = levelTime % 60;
