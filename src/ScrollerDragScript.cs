@@ -87,9 +87,8 @@ public class ScrollerDragScript : MonoBehaviour
 		transform.localPosition = new Vector3(0f, 1f, 0f);
 	}
 	void OnMouseDragEvent (Vector2 touch) {
-		// minValue 1.6 is the upper bound and maxValue 0.3 is the lower bound in the Clamp below.
-		float minValue = 1.6f;
-		float maxValue = 0.3f;
+		float maxValue = 1.6f;
+		float minValue = 0.3f;
 		Vector3 touchPosition = new Vector3( Utils.getX(74f), touch.y, 10f);
 		Vector3 scrollPosition = cam.ScreenToWorldPoint(touchPosition) + offset;
 		oldPositionY = scrollPosition.y;
@@ -101,7 +100,7 @@ public class ScrollerDragScript : MonoBehaviour
 			HeliScript.isLoosingVelocity = true;
 		}     
 		transform.position = scrollPosition;
-		float clampedYPos = Mathf.Clamp(transform.localPosition.y, maxValue, minValue);
+		float clampedYPos = Mathf.Clamp(transform.localPosition.y, minValue, maxValue);
 		transform.localPosition = new Vector3(0f, clampedYPos, 0f);
 		// For example, 1.6 gives 800 and 0.3 gives 150.
 		HeliScript.rotation_limit = (int)(rotation_limit * clampedYPos);
