@@ -31,9 +31,7 @@ public class BBBombLauncher : MonoBehaviour {
         
             yield return new WaitForSeconds (0.4f);
         
-            Vector3 positionT = bombLaunchPoint.transform.position;
-            
-            Instantiate(bomb, positionT, transform.rotation);
+            Instantiate(bomb, bombLaunchPoint.transform.position, transform.rotation);
             // Scale 1/volume cancels the source volume: at volume 0.5 the scale is 2, so the clip
             // plays at 1.
             GetComponent<AudioSource>().PlayOneShot(bombSound, 1/GetComponent<AudioSource>().volume);

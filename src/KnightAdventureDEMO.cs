@@ -87,7 +87,7 @@ public class SmoothFollowOld : MonoBehaviour
 		MUIPanel = GameObject.Find("MUI_Panel");
 		MUICompleto = GameObject.Find("MUICompleto");
 
-		tempObj = (GameObject)GameObject.FindGameObjectWithTag("Player");
+		tempObj = GameObject.FindGameObjectWithTag("Player");
 		target = tempObj.transform;
 		height_offsetY = 35.0f;
 		

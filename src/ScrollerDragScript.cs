@@ -23,7 +23,7 @@ public class ScrollerDragScript : MonoBehaviour
 	void Start () {
 		cam = cameraObject.GetComponent<Camera>();
 		// The object tagged "Player" replaces whatever was assigned in the Inspector.
-		planeObject = GameObject.FindGameObjectWithTag ("Player").gameObject;
+		planeObject = GameObject.FindGameObjectWithTag ("Player");
 		HeliScript = planeObject.transform.GetComponent<BBHelicopterScript> ();
 		planeObjectRigidbody = planeObject.GetComponent<Rigidbody> ();
 		oldPositionY = gameObject.transform.position.y;
